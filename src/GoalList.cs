@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+public class GoalList : MonoBehaviour
+{
+
+	/// <summary>
+	/// Static, so every GoalList instance adds its children to one shared pool that outlives scene
+	/// reloads and can gather duplicates.
+	/// </summary>
+	static List<Transform> list = new List<Transform> ();
+
+	void Awake ()
+	{
+		list.AddRange (transform.OfType<Transform> ());
+	}
+
+	public static Vector3 GetRandomGoal ()
+	{
+		// Throws if no GoalList has awoken and the list is empty.
+		return list [Random.Range (0, list.Count)].position;
+	}
+}
