@@ -201,3 +201,8 @@ public class GizmosOption
     public enum DrawState { fulltime, selected }
     public DrawState drawState = DrawState.selected;
 }
+
+[System.Serializable]
+public class ClickAction
+{
+}

@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
 	public AudioClip kill;
 	public AudioClip gameover;
 	public AudioClip highScore;
-	public GoogleMobileAdsDemoScript interstitial;
+	public Interstitial interstitial;
 	public Spawn spawn;
 	
 	/// <summary>
@@ -288,8 +288,8 @@ public class GameManager : MonoBehaviour
 					playCount = 0;
 				}
 				if (interstitial) {
-					if (playCount == 0 || interstitial.showCount == 0) {
-						interstitial.ShowInterstitial ();
+					if (playCount == 0 || interstitial.ShowCount == 0) {
+						interstitial.displayInterstitial ();
 					}
 				}
 				break;

@@ -18,6 +18,7 @@ public class Interstitial : MonoBehaviour {
 	// Get the Unit ID for the current platform.
 	public string androidTestID;
 	public string interstitialID;
+	public string bannerID;
 
 	public int ShowCount;
 
@@ -32,6 +33,20 @@ public class Interstitial : MonoBehaviour {
 
 		// Load the interstitial with the request.
 		interstitial.LoadAd(request);
+	}
+
+	public BannerView bannerView;
+
+	// バナーを生成して表示します
+	public void ShowBanner()
+	{
+		bannerView = new BannerView(bannerID, AdSize.Banner, AdPosition.Bottom);
+
+		// 広告ロード
+		AdRequest request = new AdRequest.Builder().Build ();
+
+		bannerView.LoadAd(request);
+		bannerView.Show();
 	}
 
 	// インタースティシャルを表示します
