@@ -24,7 +24,7 @@ public class Spawn : MonoBehaviour {
 			zombieList.Add((GameObject)Instantiate (GetRandomZombie ().gameObject, pos + Vector3.up, Quaternion.identity));
 		}
 		// Destroyed zombies compare equal to null, but only one is removed per frame.
-		zombieList.Remove (null);
+		zombieList.Remove (zombieList.Find (z => z == null));
 	}
 
 	public void StopSpawn(){

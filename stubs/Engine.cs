@@ -21,6 +21,9 @@ namespace UnityEngine
 		static List<Tuple<Object, float>> destroys = new List<Tuple<Object, float>> ();
 		static List<Routine> routines = new List<Routine> ();
 		static int frameCount;
+		// Game time is summed in double so that it doesn't drift; due times allow for the float.
+		static double now;
+		const float tolerance = 0.001f;
 		static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo> ();
 
 		class Routine
@@ -42,6 +45,7 @@ namespace UnityEngine
 			destroys.Clear ();
 			routines.Clear ();
 			Time.time = 0;
+			now = 0;
 			Time.timeScale = 1;
 			Input.gyro = new Gyroscope ();
 			Event.current = new Event ();
@@ -107,7 +111,8 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.deltaTime = frameTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			now += Time.deltaTime;
+			Time.time = (float)now;
 			Input.gyro.Tick ();
 			behaviours.RemoveAll (b => !b);
 			MonoBehaviour[] list = behaviours.ToArray ();
@@ -123,13 +128,13 @@ namespace UnityEngine
 			foreach (Routine r in routines.ToArray ()) {
 				if (!r.owner)
 					routines.Remove (r);
-				else if (frameCount > r.frame && Time.time >= r.until) {
+				else if (frameCount > r.frame && Time.time + tolerance >= r.until) {
 					routines.Remove (r);
 					Resume (r);
 				}
 			}
 			foreach (var i in invokes.ToArray ()) {
-				if (Time.time >= i.Item3) {
+				if (Time.time + tolerance >= i.Item3) {
 					invokes.Remove (i);
 					if (i.Item1)
 						FindMethod (i.Item1.GetType (), i.Item2).Invoke (i.Item1, null);
@@ -139,7 +144,7 @@ namespace UnityEngine
 				if (Runs (b) && b.started)
 					Call (b, "LateUpdate");
 			foreach (var d in destroys.ToArray ()) {
-				if (Time.time >= d.Item2) {
+				if (Time.time + tolerance >= d.Item2) {
 					destroys.Remove (d);
 					Remove (d.Item1);
 				}

@@ -115,7 +115,8 @@ namespace UnityEngine
 		static float To360 (double radians)
 		{
 			float d = (float)(radians * Mathf.Rad2Deg) % 360;
-			return d < 0 ? d + 360 : d;
+			d = d < 0 ? d + 360 : d;
+			return d >= 360 ? 0 : d;
 		}
 	}
 
