@@ -55,7 +55,6 @@ public class Interstitial : MonoBehaviour {
 		// Nothing is shown or counted until the ad has finished loading.
 		if (interstitial.IsLoaded())
 		{
-			Application.Quit ();
 			ShowCount++;
 			interstitial.Show();
 		}
