@@ -229,7 +229,8 @@ public static class Scene
 		ez.rotation = new Vector3 (0, 45, 0);
 		ez.addScale = new Vector3 (0, 1, 0);
 		ez.AutoHeight = true;
-		ez.insertPrefab = Make ("Marker");
+		ez.insertPrefab = GameObject.CreatePrimitive (PrimitiveType.Sphere);
+		ez.insertPrefab.name = "Marker";
 		Engine.Prefab (ez.insertPrefab);
 		GameObject road = Make ("Road", pointer.transform, 0, 3, 0);
 		road.tag = "RoadPoint";
