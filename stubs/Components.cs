@@ -187,7 +187,7 @@ namespace UnityEngine
 
 	public class NavMeshAgent : MonoBehaviour
 	{
-		public float speed = 3.5f;
+		const float speed = 3.5f;
 		Vector3? destination;
 
 		public bool SetDestination (Vector3 target)

@@ -11,7 +11,7 @@ public class UILabel : MonoBehaviour
 
 public class UITweener : MonoBehaviour
 {
-	public float duration = 1;
+	const float duration = 1;
 	public float tweenFactor;
 	bool playing;
 
