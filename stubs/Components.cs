@@ -84,8 +84,11 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		/// <summary>Distance along the ray to where it enters the box; a ray that starts inside misses.</summary>
-		internal bool Cast (Vector3 origin, Vector3 direction, float maxDistance, out float distance)
+		/// <summary>
+		/// Distance along the ray to where it enters the box; a ray that starts inside misses, unless
+		/// inside counts (then at distance 0).
+		/// </summary>
+		internal bool Cast (Vector3 origin, Vector3 direction, float maxDistance, out float distance, bool insideCounts = false)
 		{
 			distance = 0;
 			Vector3 o = transform.InverseTransformPoint (origin) - center;
@@ -104,8 +107,8 @@ namespace UnityEngine
 				near = Math.Max (near, Math.Min (a, b));
 				far = Math.Min (far, Math.Max (a, b));
 			}
-			distance = near;
-			return !inside && near <= far && near >= 0 && near <= maxDistance;
+			distance = inside ? 0 : near;
+			return inside ? insideCounts : near <= far && near >= 0 && near <= maxDistance;
 		}
 	}
 
@@ -137,7 +140,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		List<Collider> touching = new List<Collider> ();
 
-		/// <summary>Flies at velocity; a box it passes into gets OnTriggerEnter sent to this object.</summary>
+		/// <summary>Flies at velocity; a box it passes into, or that moves over it, gets OnTriggerEnter sent to this object.</summary>
 		void Update ()
 		{
 			Vector3 from = transform.position, step = velocity * Time.deltaTime;
@@ -146,7 +149,7 @@ namespace UnityEngine
 				return;
 			foreach (BoxCollider c in Physics.Colliders ()) {
 				float d;
-				if (c.transform.root != transform.root && !touching.Contains (c) && c.Cast (from, step.normalized, step.magnitude, out d)) {
+				if (c.transform.root != transform.root && !touching.Contains (c) && c.Cast (from, step.normalized, step.magnitude, out d, true)) {
 					touching.Add (c);
 					SendMessage ("OnTriggerEnter", c);
 				}
