@@ -14,7 +14,6 @@ public static class Host
 {
 	public static void Main (string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		if (args.Contains ("perf"))
 			Scene.BuildPerf ();
 		else

@@ -36,6 +36,11 @@ public class CameraShake : MonoBehaviour
 				originRotation.w + Random.Range (-w, w) * shake_intensity
 			);
 			shake_intensity -= Time.deltaTime;
+			// When the shake ends, the camera goes back to where it was.
+			if (shake_intensity <= 0f) {
+				transform.localPosition = originPosition;
+				transform.localRotation = originRotation;
+			}
 		}
 	}
 	

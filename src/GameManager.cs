@@ -116,6 +116,7 @@ public class GameManager : MonoBehaviour
 			switch (value) {
 			case State.ToTitle:
 				spawn.StopSpawn ();
+				StopCoroutine ("CountDown");
 				cc.ToTitle ();
 				PlaySound (start, 0.1f);
 				interstitial.ShowBanner ();
@@ -150,16 +151,15 @@ public class GameManager : MonoBehaviour
 				break;
 			case State.CountDown:
 				countDownLabel.gameObject.SetActive (true);
-				StartCoroutine (CountDown ());
+				StartCoroutine ("CountDown");
 				spawn.StartSpawn ();
-				// Penalty and kills reset here, not in Playing, because CountDown always precedes
-				// Playing.
-				penaltyTime = 0;
-				killCount = 0;
 				scopeLight.enabled = true;
 				break;
 			case State.Playing:
 				playCount++;
+				// Penalty and kills reset here, so shots during the countdown don't count.
+				penaltyTime = 0;
+				killCount = 0;
 				yaw.Initialize ();
 				pitch.Initialize ();
 				playUI.SetActive (true);
@@ -189,7 +189,7 @@ public class GameManager : MonoBehaviour
 				if (gamemode == GameMode.TimeAttack) {
 					// The time is stored as hundredths in an int: 12.34 s becomes "12.34", then
 					// 1234.
-					int intTime = int.Parse (resultElapsedTime.ToString ("0.00").Replace (".", string.Empty));
+					int intTime = int.Parse (resultElapsedTime.ToString ("0.00", System.Globalization.CultureInfo.InvariantCulture).Replace (".", string.Empty));
 					string key = "TimeAttack";
 					// On first play the table is seeded with three copies of this score, so it
 					// always holds three entries.

@@ -6,13 +6,14 @@ public class GoalList : MonoBehaviour
 {
 
 	/// <summary>
-	/// Static, so every GoalList instance adds its children to one shared pool that outlives scene
-	/// reloads and can gather duplicates.
+	/// Static, so every GoalList instance adds its children to one shared pool; goals destroyed
+	/// with an earlier scene leave it when a GoalList wakes.
 	/// </summary>
 	static List<Transform> list = new List<Transform> ();
 
 	void Awake ()
 	{
+		list.RemoveAll (t => t == null);
 		list.AddRange (transform.OfType<Transform> ());
 	}
 

@@ -113,7 +113,7 @@ public class SensorValue : MonoBehaviour {
 	private float GetValue(float value, float range){
 		// Value 16 with playAngle 1 and range 30 gives 0.5. Below 1 degree gives 0, and above 31
 		// is clamped to 1.
-		return Mathf.Clamp(Mathf.Abs (value) < playAngle ? 0 : (value - playAngle) / range, -1, 1);
+		return Mathf.Clamp(Mathf.Abs (value) < playAngle ? 0 : (value - Mathf.Sign (value) * playAngle) / range, -1, 1);
 	}
 
 	/// <summary>

@@ -25,7 +25,7 @@ public class Zombie : Pathfinding
     CharacterController cc;
 
     public float rotSpeed = 10f;
-    public float walkSpeed = 100f;
+    public float walkSpeed = 2f;
 
     public enum State {
         Idle,
@@ -152,9 +152,9 @@ public class Zombie : Pathfinding
         transform.LookAt(goalDir);
 
         Vector3 newMove = goal - transform.position;
-        // SimpleMove applies gravity and takes a speed per second; with walkSpeed 100, Run and a
-        // frame of 0.02 s the vector has length 100 * 2 * 0.02 = 4.
-        cc.SimpleMove(newMove.normalized * Time.deltaTime * walkSpeed * SpeedRate);
+        // SimpleMove applies gravity and takes a speed per second; with walkSpeed 2 and Run the
+        // vector has length 2 * 2 = 4.
+        cc.SimpleMove(newMove.normalized * walkSpeed * SpeedRate);
         // Waypoints count as reached within 2 units; the next one becomes Path[0].
         if (Vector3.Distance(goal, transform.position) < 2f)
         {

@@ -30,6 +30,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public int frame;
 			public float until;
 		}
@@ -154,9 +155,15 @@ namespace UnityEngine
 			Input.mouseButtonDown = -1;
 		}
 
-		internal static void StartRoutine (MonoBehaviour owner, IEnumerator body)
+		internal static void StartRoutine (MonoBehaviour owner, IEnumerator body, string name = null)
 		{
-			Resume (new Routine { owner = owner, body = body });
+			Resume (new Routine { owner = owner, body = body, name = name });
+		}
+
+		/// <summary>Stops the owner's coroutines that were started by the method's name.</summary>
+		internal static void StopRoutines (MonoBehaviour owner, string name)
+		{
+			routines.RemoveAll (r => r.owner == owner && r.name == name);
 		}
 
 		static void Resume (Routine r)

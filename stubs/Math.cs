@@ -125,6 +125,7 @@ namespace UnityEngine
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 
 		public static float Abs (float f) { return Math.Abs (f); }
+		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 

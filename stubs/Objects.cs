@@ -180,6 +180,8 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public void StartCoroutine (IEnumerator routine) { Engine.StartRoutine (this, routine); }
+		public void StartCoroutine (string methodName) { Engine.StartRoutine (this, (IEnumerator)Engine.FindMethod (GetType (), methodName).Invoke (this, null), methodName); }
+		public void StopCoroutine (string methodName) { Engine.StopRoutines (this, methodName); }
 		public void Invoke (string methodName, float time) { Engine.invokes.Add (Tuple.Create (this, methodName, Time.time + time)); }
 		public static void print (object message) { Debug.Log (message); }
 	}

@@ -18,10 +18,14 @@ public class PlayTests
 		Assert.Equal (30, Spawned ().Length);
 		Assert.All (Spawned (), z => Assert.Equal ("Zomb_Walk", z.animation.playing));
 		Zombie nearest = Spawned () [0];
+		Transform rig = game.Get<Transform> ("Player");
+		Quaternion aim = rig.localRotation;
 		string output = game.Do ("release Fire", "wait 1", "look");
 		Assert.Contains ("label KillMessage: Kill+1", output);
 		Assert.Contains ("label KillLabel: 1 / 10", output);
 		Assert.True (nearest.isDead);
+		// The shot's shake is over and the rig is back where it was.
+		Assert.Equal (aim, rig.localRotation);
 		game.Do ("wait 2");
 		Assert.False (nearest);
 	}
@@ -52,6 +56,19 @@ public class PlayTests
 		game.Do ("tilt 0 0 0", "wait 0.5", "release Fire", "wait 0.5", "release Fire");
 		Assert.Equal ("1", game.Manager.killLabel.text);
 		Assert.False (game.Manager.penaltyMessage.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CountdownShotsDontCountAndLeavingForTheTitleStopsIt ()
+	{
+		Game game = new Game ();
+		game.Do ("wait 3", "touch 234 203", "wait 3", "touch 150 203", "wait 1.7", "release Fire");
+		Assert.Equal ("time+1", game.Manager.penaltyMessage.text);
+		game.Do ("wait 3");
+		Assert.Equal (GameManager.State.Playing, game.Manager.state);
+		Assert.StartsWith ("0", game.Manager.timeLabel.text);
+		game.Do ("send GameManager GameStart", "wait 1", "send GameManager ShowSuspendDialog", "send GameManager ToTitle", "wait 4");
+		Assert.Equal (GameManager.State.Title, game.Manager.state);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -35,6 +36,22 @@ public class ResultTests
 		for (int i = 0; i < 10; i++)
 			output += game.Do ("send GameManager Kill");
 		return output + game.Do ("wait 4.1");
+	}
+
+	[Fact]
+	public void TimeAttackRecordsItsTimeUnderACommaLocale ()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			Game game = new Game ();
+			game.Do ("wait 3");
+			TimeAttack (game, 0);
+			Assert.Equal (GameManager.State.Result, game.Manager.state);
+			Assert.Matches ("^[0-9]+\\.[0-9][0-9]$", game.Manager.No1Label.text);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	static string KillGame (Game game, string mode, int kills)
