@@ -277,7 +277,8 @@ public class GameManager : MonoBehaviour
 				fire.SetActive (false);
 				ResultWindow.SetActive (true);
 				spawn.StopSpawn ();
-				timeLabel.text = resultElapsedTime.ToString ("0.00");
+				// Result comes 4 s after GameOver; the time shown is the one at GameOver.
+				timeLabel.text = (resultElapsedTime - 4).ToString ("0.00");
 				if (newRecordMessage.gameObject.activeSelf) {
 					PlaySound (highScore, 0.1f);
 				}

@@ -19,6 +19,7 @@ public class ResultTests
 		string time = game.Manager.No1Label.text;
 		Assert.Matches ("^[0-9]+\\.[0-9][0-9]$", time);
 		Assert.Equal (time + " " + time + " " + time, Table (game));
+		Assert.Equal (time, game.Manager.timeLabel.text);
 		Assert.Contains ("label NewRecordMessage: NEW RECORD!", output);
 		Assert.Contains ("sound gameover", output);
 		Assert.Contains ("sound highScore", output);
