@@ -16,8 +16,8 @@ public class SensorController : MonoBehaviour {
 	public static SensorController singleton{
 		get{ 
 			if (_singleton == null) {
-				GameObject hoge = new GameObject ("SensorController_Singleton");
-				_singleton = hoge.AddComponent<SensorController>();
+				GameObject singletonObject = new GameObject ("SensorController_Singleton");
+				_singleton = singletonObject.AddComponent<SensorController>();
 			}
 			return _singleton;
 		}

@@ -23,8 +23,8 @@ public class SensorValue : MonoBehaviour {
 			// Unity's null check also treats a destroyed instance as missing, so a new object is
 			// made.
 			if (!_singleton) {
-				GameObject hoge = new GameObject ("sensorValue");
-				_singleton = hoge.AddComponent<SensorValue>();
+				GameObject singletonObject = new GameObject ("sensorValue");
+				_singleton = singletonObject.AddComponent<SensorValue>();
 			}
 			return _singleton;
 		}
