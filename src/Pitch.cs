@@ -3,7 +3,7 @@ using UnityEngine;
 public class Pitch : MonoBehaviour {
 
 	private float startValue;
-	private float deff;
+	private float offset;
 
 	void Awake(){
 		// The component stays off until Initialize, so the transform ignores tilt before then.

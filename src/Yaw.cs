@@ -3,7 +3,7 @@ using UnityEngine;
 public class Yaw : MonoBehaviour {
 
 	private float startValue;
-	private float deff;
+	private float offset;
 
 	void Awake(){
 		// The yaw is recorded before any sensor input, so Initialize can align the current heading
@@ -18,7 +18,7 @@ public class Yaw : MonoBehaviour {
 
 	public void Initialize(){
 		// With start 30 and sensor 100 the offset is 70. A later reading of 110 shows 40.
-		deff = SensorHelper.rotation.eulerAngles.y - startValue;
+		offset = SensorHelper.rotation.eulerAngles.y - startValue;
 		enabled = true;
 
 
@@ -26,7 +26,7 @@ public class Yaw : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		Vector3 axis = Vector3.up * (SensorHelper.rotation.eulerAngles.y - deff);
+		Vector3 axis = Vector3.up * (SensorHelper.rotation.eulerAngles.y - offset);
 		transform.localEulerAngles = axis;
 	}
 }
