@@ -197,24 +197,24 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { intTime, intTime, intTime });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScore01 = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
 					// Lower time wins here, and a tie counts as a new record.
-					if (highScore01 [0] >= intTime) {
+					if (highScores [0] >= intTime) {
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					highScore01.Add (intTime);
-					highScore01.Sort ();
+					highScores.Add (intTime);
+					highScores.Sort ();
 					// Ascending sort then dropping index 3 keeps the three fastest times.
-					highScore01.RemoveAt (3);
-					No1Label.text = highScore01 [0].ToString ();
-					No2Label.text = highScore01 [1].ToString ();
-					No3Label.text = highScore01 [2].ToString ();
+					highScores.RemoveAt (3);
+					No1Label.text = highScores [0].ToString ();
+					No2Label.text = highScores [1].ToString ();
+					No3Label.text = highScores [2].ToString ();
 					//0.00に変換するため
 					No1Label.text = No1Label.text.Insert (No1Label.text.Length - 2, ".");
 					No2Label.text = No2Label.text.Insert (No2Label.text.Length - 2, ".");
 					No3Label.text = No3Label.text.Insert (No3Label.text.Length - 2, ".");
 					//配列へ変換
-					PlayerPrefsElite.SetIntArray (key, highScore01.ToArray ());
+					PlayerPrefsElite.SetIntArray (key, highScores.ToArray ());
 					
 					// GPG　処理
 					gplb.SetScore (key, intTime);
@@ -225,21 +225,21 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { killCount, killCount, killCount });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScore01 = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
 					// More kills wins; a tie is not a new record.
-					if (highScore01 [0] < killCount) {
+					if (highScores [0] < killCount) {
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					highScore01.Add (killCount);
-					highScore01.Sort ();
+					highScores.Add (killCount);
+					highScores.Sort ();
 					// Dropping the lowest of four and reversing leaves the top three in descending
 					// order.
-					highScore01.RemoveAt (0);
-					highScore01.Reverse ();
-					No1Label.text = highScore01 [0].ToString ();
-					No2Label.text = highScore01 [1].ToString ();
-					No3Label.text = highScore01 [2].ToString ();
-					PlayerPrefsElite.SetIntArray (key, highScore01.ToArray ());
+					highScores.RemoveAt (0);
+					highScores.Reverse ();
+					No1Label.text = highScores [0].ToString ();
+					No2Label.text = highScores [1].ToString ();
+					No3Label.text = highScores [2].ToString ();
+					PlayerPrefsElite.SetIntArray (key, highScores.ToArray ());
 
 					// GPG　処理
 					gplb.SetScore (key, killCount);
@@ -250,18 +250,18 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { killCount, killCount, killCount });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScore01 = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
-					if (highScore01 [0] < killCount) {
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					if (highScores [0] < killCount) {
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					highScore01.Add (killCount);
-					highScore01.Sort ();
-					highScore01.RemoveAt (0);
-					highScore01.Reverse ();
-					No1Label.text = highScore01 [0].ToString ();
-					No2Label.text = highScore01 [1].ToString ();
-					No3Label.text = highScore01 [2].ToString ();
-					PlayerPrefsElite.SetIntArray (key, highScore01.ToArray ());
+					highScores.Add (killCount);
+					highScores.Sort ();
+					highScores.RemoveAt (0);
+					highScores.Reverse ();
+					No1Label.text = highScores [0].ToString ();
+					No2Label.text = highScores [1].ToString ();
+					No3Label.text = highScores [2].ToString ();
+					PlayerPrefsElite.SetIntArray (key, highScores.ToArray ());
 
 					// GPG　処理
 					gplb.SetScore (key, killCount);
