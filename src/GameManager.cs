@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { intTime, intTime, intTime });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList ();
 					// Lower time wins here, and a tie counts as a new record.
 					if (highScores [0] >= intTime) {
 						newRecordMessage.gameObject.SetActive (true);
@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { killCount, killCount, killCount });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList ();
 					// More kills wins; a tie is not a new record.
 					if (highScores [0] < killCount) {
 						newRecordMessage.gameObject.SetActive (true);
@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour
 						PlayerPrefsElite.SetIntArray (key, new int[] { killCount, killCount, killCount });
 						newRecordMessage.gameObject.SetActive (true);
 					}
-					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList<int> ();
+					List<int> highScores = PlayerPrefsElite.GetIntArray (key).ToList ();
 					if (highScores [0] < killCount) {
 						newRecordMessage.gameObject.SetActive (true);
 					}
