@@ -4,7 +4,7 @@ using System.Linq;
 
 public class Spawn : MonoBehaviour {
 
-	List<Transform> list = new List<Transform>();
+	List<Transform> spawnPoints = new List<Transform>();
 	List<GameObject> zombieList = new List<GameObject>();
 
 	public List<GameObject> femaleZombieList;
@@ -13,7 +13,7 @@ public class Spawn : MonoBehaviour {
 
 	void Awake () {
 		// Each child transform is a spawn point. Spawning stays off until StartSpawn.
-		list.AddRange (transform.OfType<Transform>());
+		spawnPoints.AddRange (transform.OfType<Transform>());
 		enabled = false;
 	}
 
@@ -44,6 +44,6 @@ public class Spawn : MonoBehaviour {
 		return prefabList[Random.Range(0, prefabList.Count)];
 	}
 	public Vector3 GetRandomSpawn(){
-		return list [Random.Range (0, list.Count)].position;
+		return spawnPoints [Random.Range (0, spawnPoints.Count)].position;
 	}
 }
