@@ -149,16 +149,16 @@ public class EzPointer : MonoBehaviour
 
         foreach (Transform t in points)
         {
-            List<Transform> bb = new List<Transform>();
+            List<Transform> pathPoints = new List<Transform>();
             foreach (Transform point in t)
             {
-                bb.Add(point);
+                pathPoints.Add(point);
             }
 
-            for(int i = 0; i < bb.Count-1; i++)
+            for(int i = 0; i < pathPoints.Count-1; i++)
             {
-                Transform cur = bb[i];
-                Transform next = bb[i+1];
+                Transform cur = pathPoints[i];
+                Transform next = pathPoints[i+1];
 
                 if(next == null) break;
 
