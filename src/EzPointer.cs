@@ -121,7 +121,7 @@ public class EzPointer : MonoBehaviour
                 {
                     Gizmos.DrawSphere(child.position, gizmosOption.sphereSize1);
                     Gizmos.DrawSphere(hit.point, gizmosOption.shpereSize2);
-                    Gizmos.DrawLine(child.position, (Vector3)hit.point);
+                    Gizmos.DrawLine(child.position, hit.point);
                 }
             }
         }
