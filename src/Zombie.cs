@@ -138,8 +138,8 @@ public class Zombie : Pathfinding
 
     void Moving()
     {
-        Vector3 goal = Path[0];
-        Vector3 goalDir = goal;
+        Vector3 waypoint = Path[0];
+        Vector3 goalDir = waypoint;
         // Flattening the target height keeps the enemy upright when it turns to face a point above
         // or below it.
         goalDir.y = transform.position.y;
@@ -151,12 +151,12 @@ public class Zombie : Pathfinding
         rotEuler.z = 0;
         transform.LookAt(goalDir);
 
-        Vector3 newMove = goal - transform.position;
+        Vector3 newMove = waypoint - transform.position;
         // SimpleMove applies gravity and takes a speed per second; with walkSpeed 2 and Run the
         // vector has length 2 * 2 = 4.
         cc.SimpleMove(newMove.normalized * walkSpeed * SpeedRate);
         // Waypoints count as reached within 2 units; the next one becomes Path[0].
-        if (Vector3.Distance(goal, transform.position) < 2f)
+        if (Vector3.Distance(waypoint, transform.position) < 2f)
         {
             Path.RemoveAt(0);
         }
