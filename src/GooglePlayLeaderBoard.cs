@@ -45,9 +45,7 @@ public class GooglePlayLeaderBoard : MonoBehaviour {
 			return;
 		}
 
-		var id = nameID.id;
-				
-		PlayGamesPlatform.Instance.ShowLeaderboardUI (id);
+		PlayGamesPlatform.Instance.ShowLeaderboardUI (nameID.id);
 
 	}
 
@@ -58,8 +56,6 @@ public class GooglePlayLeaderBoard : MonoBehaviour {
 			Debug.LogError ("currentNameと一致しません");
 			return;
 		}
-
-		var id = nameID.id;
 
 		PlayGamesPlatform.Instance.ShowAchievementsUI ();
 	}

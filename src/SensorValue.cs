@@ -169,9 +169,7 @@ public class SensorValue : MonoBehaviour {
 		// x and y are negated here, and to180 negates them again when building value.
 		euler.x = -euler.x;
 		euler.y = -euler.y;
-		Quaternion rotation = Quaternion.Euler (euler);
-
-		return rotation;
+		return Quaternion.Euler (euler);
 	}
 	
 	// Update is called once per frame

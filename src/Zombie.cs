@@ -144,11 +144,6 @@ public class Zombie : Pathfinding
         // or below it.
         goalDir.y = transform.position.y;
 
-        Quaternion rot = Quaternion.LookRotation(goalDir - transform.position);
-
-        Vector3 rotEuler = transform.eulerAngles;
-        rotEuler.x = 0;
-        rotEuler.z = 0;
         transform.LookAt(goalDir);
 
         Vector3 newMove = waypoint - transform.position;
