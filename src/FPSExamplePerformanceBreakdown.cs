@@ -22,12 +22,12 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 		
 		// Cube root of animateCount per axis: 6000 gives about 18.17, rounded to 18, so 18 * 18 *
 		// 18 = 5832 cubes, 3 units apart.
-		for(int i = 0; i < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,0.33333334f)); i ++){			
+		for(int i = 0; i < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,1f/3f)); i ++){			
 			// Height
-			for(int j = 0; j < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,0.33333334f)); j ++){
+			for(int j = 0; j < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,1f/3f)); j ++){
 				
 				// Length
-				for(int u = 0; u < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,0.33333334f)); u ++){
+				for(int u = 0; u < System.Convert.ToInt32(Mathf.Pow(animateCount*1f,1f/3f)); u ++){
 					
 					// Spawn object
 					ampCube = GameObject.CreatePrimitive(PrimitiveType.Cube);
@@ -51,7 +51,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 		yield return new WaitForSeconds(delayTime);
 		
 		// Accesses the fpsGraph script on this object to start the graph.
-		FPSGraphC fpsGraph = base.gameObject.GetComponent(typeof(FPSGraphC)) as FPSGraphC;
+		FPSGraphC fpsGraph = gameObject.GetComponent(typeof(FPSGraphC)) as FPSGraphC;
 		// Needs an FPSGraphC on the same object; without it this call throws.
 		fpsGraph.showPerformance();
 	}
